@@ -1,0 +1,134 @@
+using UnityEngine;
+
+/// <summary>
+/// Switches input modes. Exactly one mode script is enabled at a time, along with the idle camera
+/// script for most modes.
+/// </summary>
+public class InputContral : MonoBehaviour {
+	public TGameInput InputKind;
+	/// <summary>
+	/// Each name must match a component on this object. CloseAllScript disables every one of them
+	/// and assumes all are present.
+	/// </summary>
+	private static string[] vContralScript = {"CameraContral",
+		 "BallThrowContral",
+		 "MiniGameTreeInput",
+		 "FeedScript",
+		 "PooCleanScript",
+		 "InterActScript",
+		 "StateCtrlScript",
+		 "InputIdleScript"};
+	private float CloseAppTime;
+	
+	private PetMotionContral PetCtl;
+	// Use this for initialization
+	void Start () {
+		PetCtl = GameObject.Find("PetObject").GetComponent<PetMotionContral>();
+		CloseAllScript();
+		SetContral(TGameInput.GI_CameraChange);
+		CloseAppTime =  Time.time;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetKey(KeyCode.Escape))
+		{
+			// Escape quits only when pressed again within 1 second of the first press, while less
+			// than 0.8 s of that window remains. The first press shows hint 7.
+			if (Time.time < CloseAppTime)
+			{
+				float CloseTimeRemain = CloseAppTime - Time.time;
+				if (CloseTimeRemain < 0.8f)
+				{
+					GameObject.Find("DataContraler").GetComponent<DataContraler>().SavePlayer();
+					Application.Quit();
+				}
+			}	
+			else
+			{
+				CloseAppTime =  Time.time + 1;
+				GameObject.Find("DataContraler").GetComponent<DataContraler>().PopHint(7);
+			}
+		}
+	}
+	
+	public bool SetContral(TGameInput iInputKind)
+	{
+		bool bResult = false;
+		// Asking for the mode already active does nothing and returns false.
+		if (InputKind == iInputKind)
+		{
+			return bResult;
+		}
+		CloseAllScript();
+		MonoBehaviour tmpThorw = this.GetComponent("InputIdleScript") as MonoBehaviour;
+		tmpThorw.enabled = true;
+		switch(iInputKind)
+		{
+			case TGameInput.GI_None:
+			{
+				bResult = true;
+				break;
+			}
+			case TGameInput.GI_InterAct:
+			{
+				tmpThorw = this.GetComponent("InterActScript") as MonoBehaviour;
+				tmpThorw.enabled = true;
+				PetCtl.LookCamera = true;
+				break;
+			}
+			case TGameInput.GI_BallThrow:
+			{
+				tmpThorw = this.GetComponent("BallThrowContral") as MonoBehaviour;
+				tmpThorw.enabled = true;
+				tmpThorw = this.GetComponent("InputIdleScript") as MonoBehaviour;
+				// Ball throwing turns off idle auto-rotation so it does not fight the camera aim.
+				tmpThorw.enabled = false;
+				break;
+			}
+			case TGameInput.GI_CameraChange:
+			{
+				tmpThorw = this.GetComponent("CameraContral") as MonoBehaviour;
+				tmpThorw.enabled = true;
+				break;
+			}
+			case TGameInput.GI_MiniGameTree:
+			{
+				tmpThorw = this.GetComponent("MiniGameTreeInput") as MonoBehaviour;
+				tmpThorw.enabled = true;
+				break;
+			}
+			case TGameInput.GI_Feed:
+			{
+				tmpThorw = this.GetComponent("FeedScript") as MonoBehaviour;
+				tmpThorw.enabled = true;	
+				break;
+			}
+			case TGameInput.GI_CleanPoo:
+			{
+				tmpThorw = this.GetComponent("PooCleanScript") as MonoBehaviour;
+				tmpThorw.enabled = true;	
+				break;
+			}
+			case TGameInput.GI_State:
+			{
+				tmpThorw = this.GetComponent("StateCtrlScript") as MonoBehaviour;
+				tmpThorw.enabled = true;	
+				break;
+			}
+		}
+		InputKind = iInputKind;
+		bResult = true;
+		return bResult;
+	}
+	
+	public void CloseAllScript()
+	{
+		PetCtl.LookCamera = false;
+		foreach(string ContralName in vContralScript)
+		{
+			MonoBehaviour tmpThorw = this.GetComponent(ContralName) as MonoBehaviour;
+			tmpThorw.enabled = false;
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns the object every frame to line up with the camera position.
+/// </summary>
+public class faceCamera : MonoBehaviour {
+    private GameObject maincamera;
+
+	// Use this for initialization
+	void Start () {
+        // Needs an object named "Main Camera" in the scene.
+        maincamera = GameObject.Find("Main Camera");
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        // Uses the camera position as a direction from the world origin, so it only faces the
+        // camera correctly for objects near the origin.
+        transform.right = -maincamera.transform.position;
+	}
+}
