@@ -29,6 +29,7 @@ namespace UnityEngine
         /// <summary>A fresh engine: no objects, time at zero, no input.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in Live().Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
