@@ -146,7 +146,7 @@ public class Player
             UIPanelManager panel = g.GetComponent<UIPanelManager>();
             if (panel) o.WriteLine("panel " + g.name + ": " + (panel.current < 0 ? "none" : "" + panel.current));
         }
-        o.WriteLine("hidden sprites: " + string.Join(", ", all.Where(g => g.GetComponent<PackedSprite>() && g.GetComponent<PackedSprite>().hidden).Select(g => g.name)));
+        o.WriteLine("hidden sprites: " + string.Join(", ", all.Where(g => (g.GetComponent<PackedSprite>() && g.GetComponent<PackedSprite>().hidden) || (g.GetComponent<MeshRenderer>() && !g.GetComponent<MeshRenderer>().enabled)).Select(g => g.name)));
         GameObject input = GameObject.Find("GameInput");
         if (input) o.WriteLine("input: " + input.GetComponent<InputContral>().InputKind);
         GameObject pet = GameObject.Find("PetObject");
@@ -155,6 +155,8 @@ public class Player
             PetMotionContral motion = pet.GetComponent<PetMotionContral>();
             o.WriteLine("cat: " + motion.Motion + ", clip " + motion.Cat.animation.playing + " at " + pet.transform.position);
         }
+        Camera view = Camera.main;
+        if (view) o.WriteLine("view: " + view.transform.eulerAngles + ", field of view " + view.fieldOfView);
         o.WriteLine("banner: " + (AdMobAndroid.Banner ?? "none"));
     }
 }

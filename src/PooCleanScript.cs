@@ -53,6 +53,7 @@ public class PooCleanScript : MonoBehaviour {
 	
 	void OnEnable()
 	{
+		maincamera = GameObject.Find("Main Camera");
 		TargetPoo();
 	}
 }

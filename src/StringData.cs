@@ -79,9 +79,9 @@ public class StringData
 		};
 
     public string[,] ReplaceWord = new string[,]{{"寵物 Lv ", "Kitty Lv "},
-			{"寵物飼料 ","Kitty Food"},
-			{"灌溉設施 ", "Waterwheel"},
-			{"果園肥料 ", "Fertilizer"},};
+			{"寵物飼料 ","Kitty Food "},
+			{"灌溉設施 ", "Waterwheel "},
+			{"果園肥料 ", "Fertilizer "},};
 
     public string[,] PopMessage = new string[,]{{"金錢不足，無法使用此功能", "Not Enough Gold"},
 			{"果樹生長中，不可更換肥料", "Can't change Fertilizer."},

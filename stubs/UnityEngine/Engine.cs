@@ -237,7 +237,7 @@ namespace UnityEngine
             if (!(comp is Transform)) comp.gameObject.components.Remove(comp);
         }
 
-        /// <summary>Clones an object tree with its components' fields; references inside the tree point at the clones.</summary>
+        /// <summary>Clones an object tree with its components' serialized (public) fields; references inside the tree point at the clones.</summary>
         internal static GameObject Clone(GameObject original)
         {
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -272,7 +272,7 @@ namespace UnityEngine
                 Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        f.SetValue(copy, f.GetValue(c));
+                        if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) f.SetValue(copy, f.GetValue(c));
                 copy.owner = go;
                 if (copy is Behaviour) ((Behaviour)copy).isEnabled = ((Behaviour)c).isEnabled;
                 go.components.Add(copy);
