@@ -47,3 +47,15 @@ public class Game
         return o.ToString();
     }
 }
+
+public static class Private
+{
+    public static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+    }
+    public static object Get(object target, string field)
+    {
+        return target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
+    }
+}

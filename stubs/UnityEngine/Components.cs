@@ -164,29 +164,64 @@ namespace UnityEngine
     {
         public int layer;
         public WrapMode wrapMode;
+        internal bool playing;
+        internal float end;
     }
 
-    /// <summary>Clips are blank placeholders; the animation keeps which one plays and which is queued.</summary>
+    /// <summary>Clips are blank placeholders one second long; a clip plays on its layer, a looping
+    /// one until stopped, and the highest layer playing is the one shown.</summary>
     public class Animation : Behaviour
     {
         Dictionary<string, AnimationState> clips = new Dictionary<string, AnimationState>();
-        public string playing, queued;
+        string queued;
 
         public void AddClip(string name) { clips[name] = new AnimationState(); }
         public AnimationState this[string name] { get { AnimationState s; clips.TryGetValue(name, out s); return s; } }
 
+        /// <summary>The clip shown: the highest layer playing.</summary>
+        public string playing
+        {
+            get
+            {
+                Advance();
+                return clips.Where(c => c.Value.playing).OrderByDescending(c => c.Value.layer).Select(c => c.Key).FirstOrDefault();
+            }
+        }
+
+        void Advance()
+        {
+            foreach (AnimationState s in clips.Values.Where(s => s.playing && s.end <= Time.time)) s.playing = false;
+            if (queued != null && !clips.Values.Any(s => s.playing && s.wrapMode != WrapMode.Loop)) Play(queued);
+        }
+
         public bool Play(string name)
         {
-            if (!clips.ContainsKey(name)) return false;
-            playing = name;
+            AnimationState state = this[name];
+            if (state == null) return false;
+            foreach (AnimationState s in clips.Values.Where(s => s.layer == state.layer)) s.playing = false;
+            state.playing = true;
+            state.end = state.wrapMode == WrapMode.Loop ? float.MaxValue : Time.time + 1;
             queued = null;
             return true;
         }
         public void CrossFade(string name) { Play(name); }
-        public void PlayQueued(string name) { if (clips.ContainsKey(name)) queued = name; }
+        public void PlayQueued(string name)
+        {
+            if (this[name] == null) return;
+            queued = name;
+            Advance();
+        }
         public void CrossFadeQueued(string name) { PlayQueued(name); }
-        public void Stop() { playing = queued = null; }
-        public bool IsPlaying(string name) { return playing == name; }
+        public void Stop()
+        {
+            foreach (AnimationState s in clips.Values) s.playing = false;
+            queued = null;
+        }
+        public bool IsPlaying(string name)
+        {
+            Advance();
+            return this[name] != null && this[name].playing;
+        }
     }
 
     public class AudioClip : Object { }
