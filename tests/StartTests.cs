@@ -116,13 +116,14 @@ public class StartTests
         using (FileStream s = File.OpenRead(file)) save = (GameSaveData)xml.Deserialize(s);
         Assert.Equal(321, save.Money);
         save.SaveTime = DateTime.Now.AddHours(-10);
+        save.CleanValus = 10;
         using (FileStream s = new FileStream(file, FileMode.Create))
             xml.Serialize(s, save);
         g = new Game(folder);
         Assert.Contains("save loaded", g.Log.ToString());
         Assert.Equal("321G", Game.Text("Attr_Money"));
         Assert.True(g.Data.save.FeedValue < 90);
-        Assert.Equal(4, g.Data.save.CleanValus);
+        Assert.Equal(5, g.Data.save.CleanValus);
     }
 
     [Fact]
