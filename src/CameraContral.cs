@@ -31,8 +31,9 @@ public class CameraContral : MonoBehaviour {
 				moved = true;
 				Vector2 Notch = Input.GetTouch(0).deltaPosition;
 				float NewCamRotx = maincamera.transform.rotation.eulerAngles.x + Notch.y * cameraSpeed;
-				// Pitch is kept within -10..+10 degrees. Euler x wraps, so values above 180 are
-				// negative angles clamped to 350, and the rest are clamped to 10.
+				NewCamRotx = Mathf.Repeat(NewCamRotx, 360);
+				// Pitch is kept within -10..+10 degrees. Euler x wraps, so a drag past 0 or 360 is wrapped
+				// too; values above 180 are negative angles clamped to 350, and the rest to 10.
 				if (NewCamRotx > 180) 
 				{
 					if (NewCamRotx < 350){ NewCamRotx = 350;}

@@ -24,6 +24,12 @@ public class Game
         Player.Wait(0.5f);
     }
 
+    public bool WaitFor(Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.05f) Player.Wait(0.05f);
+        return done();
+    }
+
     public static string NewFolder()
     {
         string folder = Path.Combine(Path.GetTempPath(), "qqpet-" + Guid.NewGuid().ToString("N"));

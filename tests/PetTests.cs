@@ -14,12 +14,6 @@ public class PetTests
         g.Player.TapAt(p.x, p.y);
     }
 
-    static bool WaitFor(Game g, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.05f) g.Player.Wait(0.05f);
-        return done();
-    }
-
     [Fact]
     public void TheCatEatsFoodPutOnTheFloor()
     {
@@ -29,7 +23,7 @@ public class PetTests
         TapWorld(g, spot);
         GameObject food = GameObject.FindWithTag("Food");
         Assert.True(Vector3.Distance(spot, food.transform.position) < 0.1f);
-        Assert.True(WaitFor(g, () => g.Pet.Motion == TCatMotion.CAT_Eating, 5));
+        Assert.True(g.WaitFor(() => g.Pet.Motion == TCatMotion.CAT_Eating, 5));
         Assert.True(g.Pet.Cat.animation.IsPlaying("inhaled"));
         Assert.Equal("490G", Game.Text("Attr_Money"));
         Assert.Equal("55/100", Game.Mesh("Attr_Feed"));
@@ -78,8 +72,8 @@ public class PetTests
         Assert.Equal(500, g.Data.save.Money);
         g.Player.Run("swipe 0 100");
         Assert.Equal(TBallState.Ball_Out, ball.ballState);
-        Assert.True(WaitFor(g, () => ball.ballState == TBallState.Ball_PickUp, 15));
-        Assert.True(WaitFor(g, () => ball.ballState == TBallState.Ball_Waiting, 15));
+        Assert.True(g.WaitFor(() => ball.ballState == TBallState.Ball_PickUp, 15));
+        Assert.True(g.WaitFor(() => ball.ballState == TBallState.Ball_Waiting, 15));
         Assert.Equal(495, g.Data.save.Money);
         Assert.True(g.Data.save.HeartValue > 50);
         g.Data.SetAttr(Attrs.Attr_Heart, 100);
@@ -106,7 +100,7 @@ public class PetTests
         g.Player.Run("hold 240 400 0.2");
         Assert.Equal(TCatMotion.CAT_Tracking, g.Pet.Motion);
         Assert.True(Vector3.Distance(View.transform.TransformPoint(Vector3.forward * 2), GameObject.Find("TraceBox").transform.position) < 0.01f);
-        Assert.True(WaitFor(g, () => g.Pet.Motion != TCatMotion.CAT_Tracking, 10));
+        Assert.True(g.WaitFor(() => g.Pet.Motion != TCatMotion.CAT_Tracking, 10));
         int heart = g.Data.save.HeartValue;
         string log = g.Log.ToString();
         g.Player.Run("hold 240 400 0.2");
