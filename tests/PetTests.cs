@@ -32,6 +32,7 @@ public class PetTests
         g.Player.Wait(3.5f);
         Assert.False(food);
         Assert.Equal(TCatMotion.CAT_Idle, g.Pet.Motion);
+        Assert.Equal("rest01", g.Pet.Cat.animation.playing);
         Assert.Empty(GameObject.FindGameObjectsWithTag("PopUp"));
     }
 
