@@ -222,6 +222,8 @@ public static class Scenes
         pet.AddComponent<HeadRotate>();
         pet.AddComponent<CharacterController>();
         GameObject cat = Obj("BWCAT", pet.transform.position, null, pet);
+        // The rig's bone axes: a head facing along the cat reads (0, 270, 180) locally.
+        cat.transform.localRotation = Quaternion.Inverse(Quaternion.Euler(0, 270, 180));
         Clips(cat, "Idle01", "WALK01", "run01", "ATK01", "atk02", "atk03", "shock01", "ready01", "rest01",
             "die02", "up01", "inhaled", "DOWN", "rest02", "dizzy01");
         Obj("Bip01 Head", pet.transform.position + new Vector3(0, 0.3f, 0), null, cat);

@@ -65,12 +65,12 @@ public class CatTests
         HeadRotate head = g.Pet.GetComponent<HeadRotate>();
         g.Player.Tap("UI_Pet_3_clean");
         g.Pet.SetMotion(TCatMotion.CAT_Idle, null, 60);
+        g.Pet.transform.forward = new Vector3(0, 0, 1);
         Vector3 before = head.head.transform.eulerAngles;
         g.Player.Wait(1);
         Assert.True(head.LookCamera);
         Assert.Equal(before, head.head.transform.eulerAngles);
-        Quaternion look = Quaternion.LookRotation(View.transform.position - head.head.transform.position);
-        g.Pet.Cat.transform.rotation = look * Quaternion.Inverse(Quaternion.Euler(0, 270, 180));
+        g.Pet.transform.forward = new Vector3(-1, 0, 0);
         before = head.head.transform.eulerAngles;
         g.Player.Wait(1);
         Assert.NotEqual(before, head.head.transform.eulerAngles);
