@@ -82,7 +82,7 @@ public class UIRadioBtn : UIControl
 /// <summary>Remembers which panel is in; panels are not deactivated.</summary>
 public class UIPanelManager : MonoBehaviour
 {
-    public enum MENU_DIRECTION { Auto, Forwards, Backwards, DOWN }
+    public enum MENU_DIRECTION { Auto, DOWN }
     public int current = -1;
 
     public void BringIn(int panel) { current = panel; }

@@ -123,7 +123,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
@@ -137,13 +137,7 @@ namespace UnityEngine
         /// <summary>A force acts for one physics step of 0.02 s.</summary>
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (fixedDeltaTime / mass); break;
-                case ForceMode.Acceleration: velocity += force * fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            velocity += force * ((mode == ForceMode.Force ? fixedDeltaTime : 1) / mass);
         }
         public void MovePosition(Vector3 position) { transform.position = position; }
     }
