@@ -13,9 +13,10 @@ public static class AdMobAndroid
     /// <summary>A 480x800 phone's density.</summary>
     public static float getScreenDensity() { return 1.5f; }
     public static void init(string publisherId) { Engine.Out.WriteLine("[admob] init " + publisherId); }
-    public static void createBanner(AdMobAndroidAd type, float xPos, float yPos)
+    public static void createBanner(AdMobAndroidAd type, float xPos, float yPos) { Show(type + " at (" + xPos + ", " + yPos + ")"); }
+    internal static void Show(string banner)
     {
-        Banner = type + " at (" + xPos + ", " + yPos + ")";
+        Banner = banner;
         Engine.Out.WriteLine("[admob] banner up: " + Banner);
     }
     public static void refreshAd() { }
@@ -30,10 +31,6 @@ public static class AdMobBinding
 {
     public static void init(string publisherId) { AdMobAndroid.init(publisherId); }
     public static void rotateToOrientation(DeviceOrientation orientation) { }
-    public static void createBanner(AdMobBannerType type, float xPos, float yPos)
-    {
-        AdMobAndroid.Banner = type + " at (" + xPos + ", " + yPos + ")";
-        Engine.Out.WriteLine("[admob] banner up: " + AdMobAndroid.Banner);
-    }
+    public static void createBanner(AdMobBannerType type, float xPos, float yPos) { AdMobAndroid.Show(type + " at (" + xPos + ", " + yPos + ")"); }
     public static void destroyBanner() { AdMobAndroid.destroyBanner(); }
 }

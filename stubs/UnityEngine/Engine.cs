@@ -244,18 +244,25 @@ namespace UnityEngine
             GameObject clone = CloneTree(original, null, map);
             clone.name = original.name + "(Clone)";
             foreach (Component c in map.Values.OfType<Component>())
-                for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        Object value = f.GetValue(c) as Object;
-                        if (!ReferenceEquals(value, null) && map.ContainsKey(value)) f.SetValue(c, map[value]);
-                    }
+                foreach (FieldInfo f in Fields(c.GetType()))
+                {
+                    Object value = f.GetValue(c) as Object;
+                    if (!ReferenceEquals(value, null) && map.ContainsKey(value)) f.SetValue(c, map[value]);
+                }
             foreach (Behaviour b in map.Values.OfType<Behaviour>().ToList())
             {
                 behaviours.Add(b);
                 if (b.gameObject.activeInHierarchy) Activate(b, true);
             }
             return clone;
+        }
+
+        /// <summary>The fields a component's own classes declare, below the engine's base classes.</summary>
+        static IEnumerable<FieldInfo> Fields(Type type)
+        {
+            for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return f;
         }
 
         static GameObject CloneTree(GameObject original, Transform parent, Dictionary<Object, Object> map)
@@ -270,9 +277,8 @@ namespace UnityEngine
             foreach (Component c in original.components.Where(c => !(c is Transform)))
             {
                 Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
-                for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) f.SetValue(copy, f.GetValue(c));
+                foreach (FieldInfo f in Fields(c.GetType()).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    f.SetValue(copy, f.GetValue(c));
                 copy.owner = go;
                 if (copy is Behaviour) ((Behaviour)copy).isEnabled = ((Behaviour)c).isEnabled;
                 go.components.Add(copy);
