@@ -103,12 +103,13 @@ namespace UnityEngine
         /// <summary>Gravity and velocity for each body; a falling body entering a collider without a Rigidbody stops on its top.</summary>
         internal static void Step(float dt)
         {
+            List<Collider> ground = Engine.Live().Where(g => !g.rigidbody).SelectMany(g => g.components.OfType<Collider>()).ToList();
             foreach (Rigidbody body in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
             {
                 if (body.useGravity) body.velocity += gravity * dt;
                 if (body.velocity.magnitude == 0) continue;
                 Vector3 p = body.transform.position + body.velocity * dt;
-                foreach (Collider c in Engine.Live().Where(g => !g.rigidbody).SelectMany(g => g.components.OfType<Collider>()))
+                foreach (Collider c in ground)
                 {
                     Vector3 min, max;
                     if (body.velocity.y < 0 && c.Box(out min, out max) && p.x >= min.x && p.x <= max.x
