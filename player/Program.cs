@@ -131,7 +131,7 @@ public class Player
         Frame(new Touch[0]);
     }
 
-    /// <summary>Every text and slider, the panels, hidden sprites, the input mode, the cat and the banner.</summary>
+    /// <summary>Every text and slider, the panels, hidden sprites, the input mode, the cat (the title's too) and the banner.</summary>
     public void Show(TextWriter o)
     {
         GameObject[] all = Engine.Live().Where(g => g.activeInHierarchy).ToArray();
@@ -155,6 +155,8 @@ public class Player
             PetMotionContral motion = pet.GetComponent<PetMotionContral>();
             o.WriteLine("cat: " + motion.Motion + ", clip " + motion.Cat.animation.playing + " at " + pet.transform.position);
         }
+        GameObject walker = GameObject.Find("QQBWCat");
+        if (walker) o.WriteLine("title cat: clip " + walker.animation.playing + " at " + walker.transform.position);
         Camera view = Camera.main;
         if (view) o.WriteLine("view: " + view.transform.eulerAngles + ", field of view " + view.fieldOfView);
         o.WriteLine("banner: " + (AdMobAndroid.Banner ?? "none"));

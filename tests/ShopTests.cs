@@ -6,7 +6,8 @@ using Xunit;
 /// <summary>Shop upgrades, purchases and ads.</summary>
 public class ShopTests
 {
-    const string RemoveAds = "com.lorletix.q_kitty_garden.remove_ads";
+    /// <summary>The store's id of the ad removal, from the game's own table.</summary>
+    static string RemoveAds { get { return ((string[])Private.Get(GameObject.Find("DataContraler").GetComponent<DataContraler>(), "StoreData"))[0]; } }
 
     static UIButton Button(string name) { return GameObject.Find(name).GetComponent<UIButton>(); }
 
