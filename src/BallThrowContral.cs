@@ -87,9 +87,8 @@ public class BallThrowContral : MonoBehaviour {
 			}
 			default:
 			{
-				// Any other state, such as the ball in flight, keeps the camera facing along the
-				// ball's world position as a direction.
-				maincamera.transform.forward = CatBall.transform.position;
+				// Any other state, such as the ball in flight, keeps the camera facing the ball.
+				maincamera.transform.forward = CatBall.transform.position - maincamera.transform.position;
 				break;
 			}
 		}

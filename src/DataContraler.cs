@@ -204,6 +204,7 @@ public class DataContraler : MonoBehaviour {
 					if(tmpTime.TotalSeconds>growsec){
 						int growtimes=(int)(tmpTime.TotalSeconds/growsec);
 						save.LastAppleGrowTime=save.LastAppleGrowTime.AddSeconds(growsec*growtimes);
+						tmpTime=tmpTime.Subtract(TimeSpan.FromSeconds(growsec*growtimes));
 						for(int i=0;i<growtimes;i++) MGT.TreeGrow();
 					}
 					//Set Count Down Text
@@ -481,6 +482,7 @@ public class DataContraler : MonoBehaviour {
 		{
 			Debug.Log( "The file could not be read:" );
 			Debug.Log(e.Message);
+			InitSave();
 		}
 		SetAllData();
 		this.GameLoaded=true;
@@ -501,7 +503,8 @@ public class DataContraler : MonoBehaviour {
 		//Feed DEC , exceed to exp
 		Debug.Log("feeddec t: "+decTimes);
 		if((decTimes>save.FeedValue)||(save.IllState!=0)){
-			decTimes=(int)(save.FeedValue/Data.DeHunger);
+			//Fed seconds: each minute DeHunger% chance to lose 1 food
+			decTimes=(int)(save.FeedValue*6000/Data.DeHunger);
 			save.FeedValue=0;
 			save.ExpSec=save.ExpSec+decTimes;
 		}

@@ -12,6 +12,10 @@ public class FaceBookPoster :CGFacebook {
 		base.Start ();
 	}
 	
+	void OnDestroy () {
+		CGFacebook.LoginSuccessEvent -= this.Post;
+	}
+	
 	public void LoginPost(){
 		base.Login ();
 		this.Post();

@@ -47,7 +47,7 @@ public class FeedScript : MonoBehaviour {
 				}
 				else
 				{
-					Food = (GameObject)Instantiate(FoodSource, hitpos, new Quaternion());
+					Food = (GameObject)Instantiate(FoodSource, hitpos, Quaternion.identity);
 				}
 			}
 		}
@@ -62,10 +62,10 @@ public class FeedScript : MonoBehaviour {
 		foreach(GameObject food in Foods) {
 			DestroyImmediate(food);
 		}
-		PetMotionContral Pet = GameObject.Find("PetObject").GetComponent<PetMotionContral>();
+		GameObject Pet = GameObject.Find("PetObject");
 		if (Pet)
 		{
-			Pet.SetMotion(TCatMotion.CAT_Idle, null);
+			Pet.GetComponent<PetMotionContral>().SetMotion(TCatMotion.CAT_Idle, null);
 		}
 	}
 }

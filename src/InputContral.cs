@@ -31,7 +31,7 @@ public class InputContral : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			// Escape quits only when pressed again within 1 second of the first press, while less
 			// than 0.8 s of that window remains. The first press shows hint 7.

@@ -182,7 +182,9 @@ public class PetMotionContral : MonoBehaviour
         {
             nextActiveTime = Time.time + Random.Range(3.0f, 5.0f);
             transform.position = moveStartPoint;
-            transform.forward = Camera.main.transform.position;
+            Vector3 cameraPosition = Camera.main.transform.position;
+            cameraPosition.y = transform.position.y;
+            transform.forward = cameraPosition - transform.position;
         }
 
         updateTime();
@@ -374,8 +376,7 @@ public class PetMotionContral : MonoBehaviour
                 break;
             case TCatMotion.CAT_Poo:
                 nextPooTime = Time.time + petPooTime;
-                // An all-zero quaternion is not a unit rotation.
-                Instantiate(PooObj, this.transform.position, new Quaternion(0, 0, 0, 0));
+                Instantiate(PooObj, this.transform.position, Quaternion.identity);
                 SetMotion(TCatMotion.CAT_Idle, null);
                 DataCtrl.SetAttr(Attrs.Attr_Clean, DataCtrl.save.CleanValus - 1);
                 break;
@@ -699,7 +700,9 @@ public class PetMotionContral : MonoBehaviour
         meowClickTime = Time.time + 3;
 
         DataCtrl.SP.PlaySound(9);
-        this.transform.right = (GameObject.Find("Main Camera").transform.position);
+        Vector3 cameraPosition = GameObject.Find("Main Camera").transform.position;
+        cameraPosition.y = this.transform.position.y;
+        this.transform.right = cameraPosition - this.transform.position;
         frontCameraTime = Time.time + petTime;
         nextActiveTime = Time.time + 3;
         DataCtrl.SetAttr(Attrs.Attr_Heart, DataCtrl.save.HeartValue + Random.Range(3, 6));

@@ -45,9 +45,7 @@ public class PooCleanScript : MonoBehaviour {
 		GameObject poo = GameObject.FindGameObjectWithTag("Poo");
 		if (poo)
 		{
-			// Sets forward to the poo's world position used as a direction, not the direction from
-			// the camera to the poo.
-			maincamera.transform.forward = poo.transform.position;
+			maincamera.transform.forward = poo.transform.position - maincamera.transform.position;
 		}
 	}
 	

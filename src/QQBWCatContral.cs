@@ -92,15 +92,15 @@ public class QQBWCatContral : MonoBehaviour {
             StartCoroutine("WaitAndRotateToForward");
         }
 
-        // Beyond RunDistance from the start point, the cat turns toward it; Vector3.Angle has no
-        // sign, so the turn is always clockwise and may overshoot.
+        // Beyond RunDistance from the start point, the cat turns toward it by the signed yaw between
+        // its heading and the start point.
         if (walkBackward > this.RunDistance)
         {
             Vector3 newDir = new Vector3();
             newDir = this.mOrgPos - transform.position;
 
             float angle = 0.0f;
-            angle = Vector3.Angle(transform.forward,newDir);
+            angle = Mathf.DeltaAngle(transform.rotation.eulerAngles.y, Mathf.Atan2(newDir.x, newDir.z) * Mathf.Rad2Deg);
 
             transform.rotation = Quaternion.Euler(0.0f, transform.rotation.eulerAngles.y + angle, 0.0f);
         }

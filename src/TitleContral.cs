@@ -42,7 +42,7 @@ public class TitleContral : MonoBehaviour
             loadingObj.GetComponent<PackedSprite>().PlayAnim(0);
              Application.LoadLevelAsync("QQPet");
         }
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (Time.time < this.CloseAppTime)
             {

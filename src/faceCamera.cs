@@ -15,8 +15,6 @@ public class faceCamera : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Uses the camera position as a direction from the world origin, so it only faces the
-        // camera correctly for objects near the origin.
-        transform.right = -maincamera.transform.position;
+        transform.right = transform.position - maincamera.transform.position;
 	}
 }

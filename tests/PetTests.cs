@@ -106,6 +106,9 @@ public class PetTests
         string log = g.Log.ToString();
         g.Player.Run("hold 240 400 0.2");
         Assert.InRange(g.Data.save.HeartValue - heart, 3, 5);
+        Vector3 toView = View.transform.position - g.Pet.transform.position;
+        toView.y = 0;
+        Assert.True(Vector3.Dot(g.Pet.transform.right, toView.normalized) > 0.99f);
         Assert.Contains("[sound] sound9", g.Log.ToString().Substring(log.Length));
         heart = g.Data.save.HeartValue;
         g.Player.Run("hold 240 400 1");

@@ -34,6 +34,10 @@ public class StartTests
         Assert.Equal("WALK01", cat.animation.playing);
         Assert.NotEqual(start, cat.transform.position);
         Assert.True(Vector3.Distance(start, cat.transform.position) < 2);
+        cat.transform.position = start + new Vector3(0, 0, -2);
+        cat.transform.rotation = Quaternion.Euler(0, 90, 0);
+        g.Player.Wait(0.05f);
+        Assert.True(Vector3.Dot(cat.transform.forward, (start - cat.transform.position).normalized) > 0.99f);
         g.Player.Run("key Escape");
         g.Player.Wait(0.1f);
         g.Player.Run("key Escape");
@@ -124,6 +128,11 @@ public class StartTests
         Assert.Equal("321G", Game.Text("Attr_Money"));
         Assert.True(g.Data.save.FeedValue < 90);
         Assert.Equal(5, g.Data.save.CleanValus);
+        Engine.Quit();
+        File.WriteAllText(file, "not a save");
+        g = new Game(folder);
+        Assert.DoesNotContain("Exception", g.Log.ToString());
+        Assert.Equal("500G", Game.Text("Attr_Money"));
     }
 
     [Fact]
@@ -149,6 +158,12 @@ public class StartTests
         save.FeedValue = 40;
         g.Data.ReLoadTime();
         Assert.Equal(40, save.FeedValue);
+        // Two food at a 20% chance a minute to lose one last ten minutes.
+        save.FeedValue = 2;
+        save.ExpSec = 0;
+        save.SaveTime = DateTime.Now.AddMinutes(-600);
+        g.Data.ReLoadTime();
+        Assert.Equal(600, save.ExpSec);
     }
 
     [Fact]

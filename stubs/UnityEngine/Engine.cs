@@ -318,11 +318,12 @@ namespace UnityEngine
         static Touch[] touches = new Touch[0];
         static bool mouseDown, mouseWasDown;
         static Vector3 mouse;
-        static KeyCode[] keys = new KeyCode[0];
+        static KeyCode[] keys = new KeyCode[0], lastKeys = new KeyCode[0];
 
         public static void Set(Touch[] frameTouches, params KeyCode[] frameKeys)
         {
             touches = frameTouches;
+            lastKeys = keys;
             keys = frameKeys;
             mouseWasDown = mouseDown;
             mouseDown = touches.Length > 0 && touches[0].phase != TouchPhase.Ended && touches[0].phase != TouchPhase.Canceled;
@@ -334,7 +335,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown && !mouseWasDown; }
         public static Vector3 mousePosition { get { return mouse; } }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !lastKeys.Contains(key); }
     }
 
     public enum RuntimePlatform { Android, IPhonePlayer }
