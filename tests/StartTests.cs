@@ -128,7 +128,6 @@ public class StartTests
         Assert.Equal("321G", Game.Text("Attr_Money"));
         Assert.True(g.Data.save.FeedValue < 90);
         Assert.Equal(5, g.Data.save.CleanValus);
-        Engine.Quit();
         File.WriteAllText(file, "not a save");
         g = new Game(folder);
         Assert.DoesNotContain("Exception", g.Log.ToString());
