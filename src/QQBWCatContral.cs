@@ -20,7 +20,7 @@ public class QQBWCatContral : MonoBehaviour {
     private float mWalkDistance = 0;
 
     private bool mIsWaiting = false;
-    private bool mIsAtting = false;
+    private bool mIsAttacking = false;
 
     private CharacterController mCatController = null;
     // Position Variable
@@ -58,7 +58,7 @@ public class QQBWCatContral : MonoBehaviour {
         { return; }
 
         // While a wait or trick coroutine runs, no walking or new clicks are handled.
-        if (this.mIsAtting)
+        if (this.mIsAttacking)
         { return; }
 
         if (Input.GetMouseButtonDown(0))
@@ -67,7 +67,7 @@ public class QQBWCatContral : MonoBehaviour {
 
             // Turns the cat to face 180 degrees on the Y axis before the trick.
             transform.rotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
-            StartCoroutine("WaitAndAttect");
+            StartCoroutine("WaitAndAttack");
         }
 
 
@@ -96,11 +96,9 @@ public class QQBWCatContral : MonoBehaviour {
         // its heading and the start point.
         if (walkBackward > this.RunDistance)
         {
-            Vector3 newDir = new Vector3();
-            newDir = this.mOrgPos - transform.position;
+            Vector3 newDir = this.mOrgPos - transform.position;
 
-            float angle = 0.0f;
-            angle = Mathf.DeltaAngle(transform.rotation.eulerAngles.y, Mathf.Atan2(newDir.x, newDir.z) * Mathf.Rad2Deg);
+            float angle = Mathf.DeltaAngle(transform.rotation.eulerAngles.y, Mathf.Atan2(newDir.x, newDir.z) * Mathf.Rad2Deg);
 
             transform.rotation = Quaternion.Euler(0.0f, transform.rotation.eulerAngles.y + angle, 0.0f);
         }
@@ -132,13 +130,13 @@ public class QQBWCatContral : MonoBehaviour {
     /// <summary>
     /// 貓咪隨機進行動作
     /// </summary>
-    IEnumerator WaitAndAttect()
+    IEnumerator WaitAndAttack()
     {
-        this.mIsAtting = true;
-        // Int Range excludes the upper bound, so II is 1, 2 or 3 and the default branch never
+        this.mIsAttacking = true;
+        // Int Range excludes the upper bound, so trick is 1, 2 or 3 and the default branch never
         // runs.
-        int II = Random.Range(1,4);
-        switch(II)
+        int trick = Random.Range(1,4);
+        switch(trick)
         {
             // 跳上跳下
             case 1:
@@ -163,8 +161,8 @@ public class QQBWCatContral : MonoBehaviour {
         }
         /// 停足3秒
         yield return new WaitForSeconds(3);
-        StopCoroutine("WaitAndAttect");
-        this.mIsAtting = false;
+        StopCoroutine("WaitAndAttack");
+        this.mIsAttacking = false;
        this.mCurrentPos = transform.position;
     }
 

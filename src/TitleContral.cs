@@ -16,9 +16,9 @@ public class TitleContral : MonoBehaviour
         this.PlayVideo();
 
         this.LangString = new StringData();
-        string str = Application.systemLanguage.ToString(); 
+        string SysLang = Application.systemLanguage.ToString();
 		this.Language = 1;
-        if (str.Equals("Chinese"))
+        if (SysLang.Equals("Chinese"))
         {
             this.Language = 0;
         }
@@ -28,7 +28,7 @@ public class TitleContral : MonoBehaviour
             this.Language = 0;
         }
 
-        (GameObject.Find("TitleLine").GetComponent<SpriteText>()).Text = this.LangString.PopMessage[6, this.Language];
+        GameObject.Find("TitleLine").GetComponent<SpriteText>().Text = this.LangString.PopMessage[6, this.Language];
     }
 
     private void Update()
@@ -46,8 +46,8 @@ public class TitleContral : MonoBehaviour
         {
             if (Time.time < this.CloseAppTime)
             {
-                float num = this.CloseAppTime - Time.time;
-                if (num < 0.7f)
+                float CloseTimeRemain = this.CloseAppTime - Time.time;
+                if (CloseTimeRemain < 0.7f)
                 {
                     Application.Quit();
                 }
