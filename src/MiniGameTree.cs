@@ -49,8 +49,8 @@ public class MiniGameTree : MonoBehaviour {
 		DataCtrl.SetAttr(Attrs.Attr_Money,DataCtrl.save.Money-needGold);
 		DataCtrl.SetAttr(Attrs.Attr_AppleGrow,0);
 		TreeGrow();
-		for (int fmm=1;fmm<=4;fmm++){
-		    GameObject.Find("Btn_Fertilizer_" + fmm).GetComponent<UIButton>().controlIsEnabled=true;
+		for (int i=1;i<=4;i++){
+		    GameObject.Find("Btn_Fertilizer_" + i).GetComponent<UIButton>().controlIsEnabled=true;
 		}
 		GameObject.Find("Btn_Fertilizer_" + growid).GetComponent<UIButton>().controlIsEnabled=false;
 	}
@@ -59,28 +59,25 @@ public class MiniGameTree : MonoBehaviour {
 		if (Fruits.Count>=cMax_Fruit_Number){
 			return;
 		}
-		GameObject Fruit;
-		Fruit = Instantiate(Prefab_Apple) as GameObject;
+		GameObject Fruit = Instantiate(Prefab_Apple) as GameObject;
 		FruitStruct FS=Fruit.GetComponent<FruitStruct>();
-		int State = 0;
+		int Kind = 0;
 		if (DataCtrl.save.FertilizerLv >1 && UnityEngine.Random.Range(0,100)>DataCtrl.Data.FertilizerLvUpData[DataCtrl.save.FertilizerLv-1].AppleRate)
 		{
 			// choice not first grow
-			ArrayList Count = new ArrayList();
+			ArrayList GainedKinds = new ArrayList();
 			for(int i=1;i<18;i++)
 			{
 				if(DataCtrl.save.AppleGained[i]>0)
-					Count.Add(i);
+					GainedKinds.Add(i);
 			}	
-			if (Count.Count > 0)
-				State = (int)Count[UnityEngine.Random.Range(0,Count.Count)];
+			if (GainedKinds.Count > 0)
+				Kind = (int)GainedKinds[UnityEngine.Random.Range(0,GainedKinds.Count)];
 		}
-		FS.Init(State);
+		FS.Init(Kind);
 		Fruit.name = "Fruit" + Fruits.Count.ToString();
 
-		Vector3 Pos;
-		Pos = new Vector3();
-		Pos = Vector3.zero;
+		Vector3 Pos = Vector3.zero;
 		Pos.x = UnityEngine.Random.Range(Left,Right);
 		Pos.y = UnityEngine.Random.Range(Botton,Top);
 		Pos.z = -2.5f;

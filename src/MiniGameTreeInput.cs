@@ -36,18 +36,18 @@ public class MiniGameTreeInput : MonoBehaviour {
                 {
                     // Only objects still listed in MGT.Fruits count, so a falling fruit hit again
                     // on the next frame is not picked twice.
-                    int KK = MGT.Fruits.IndexOf(hit.collider.gameObject);
-                    if (KK >= 0)
+                    int FruitIndex = MGT.Fruits.IndexOf(hit.collider.gameObject);
+                    if (FruitIndex >= 0)
                     {
-                        FruitStruct GS = hit.collider.gameObject.GetComponent <FruitStruct>();
-                        MGT.DataCtrl.PickupApple(GS.Kind);
+                        FruitStruct Fruit = hit.collider.gameObject.GetComponent<FruitStruct>();
+                        MGT.DataCtrl.PickupApple(Fruit.Kind);
                         MGT.Fruits.Remove(hit.collider.gameObject);
-                        GameObject KKK = hit.collider.gameObject;
-                        KKK.rigidbody.useGravity = true;
+                        GameObject FruitObj = hit.collider.gameObject;
+                        FruitObj.rigidbody.useGravity = true;
                         // Sideways push is random in the range -1 to 1, upward push is always 3,
                         // so the fruit pops up and drops.
-                        KKK.rigidbody.AddForce(1.0f * Random.Range(0.0f, 2.0f) - 1.0f, 3.0f, 0.0f, ForceMode.Impulse);
-                        Destroy(KKK, 2);
+                        FruitObj.rigidbody.AddForce(Random.Range(0.0f, 2.0f) - 1.0f, 3.0f, 0.0f, ForceMode.Impulse);
+                        Destroy(FruitObj, 2);
                     }
                 }
             }
@@ -65,16 +65,16 @@ public class MiniGameTreeInput : MonoBehaviour {
 
             if (Physics.Raycast(ray, out hit, 1000, layerMask))
             {
-                int KK = MGT.Fruits.IndexOf(hit.collider.gameObject);
-                if (KK >= 0)
+                int FruitIndex = MGT.Fruits.IndexOf(hit.collider.gameObject);
+                if (FruitIndex >= 0)
                 {
-                    FruitStruct GS = hit.collider.gameObject.GetComponent<FruitStruct>();
-                    MGT.DataCtrl.PickupApple(GS.Kind);
+                    FruitStruct Fruit = hit.collider.gameObject.GetComponent<FruitStruct>();
+                    MGT.DataCtrl.PickupApple(Fruit.Kind);
                     MGT.Fruits.Remove(hit.collider.gameObject);
-                    GameObject KKK = hit.collider.gameObject;
-                    KKK.rigidbody.useGravity = true;
-                    KKK.rigidbody.AddForce(1.0f * Random.Range(0.0f, 2.0f) - 1.0f, 3.0f, 0.0f, ForceMode.Impulse);
-                    Destroy(KKK, 2);
+                    GameObject FruitObj = hit.collider.gameObject;
+                    FruitObj.rigidbody.useGravity = true;
+                    FruitObj.rigidbody.AddForce(Random.Range(0.0f, 2.0f) - 1.0f, 3.0f, 0.0f, ForceMode.Impulse);
+                    Destroy(FruitObj, 2);
                 }
             }
         }
