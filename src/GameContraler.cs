@@ -13,9 +13,8 @@ public class GameContraler : MonoBehaviour {
 		
 		Application.runInBackground = true;
 		
-		AudioSource[] A;
-		A = GetComponentsInChildren<AudioSource>();
-		foreach (AudioSource a in A)
+		AudioSource[] Sources = GetComponentsInChildren<AudioSource>();
+		foreach (AudioSource a in Sources)
         {
 			a.Pause();
 			a.Play();

@@ -61,8 +61,8 @@ public class InputContral : MonoBehaviour {
 			return bResult;
 		}
 		CloseAllScript();
-		MonoBehaviour tmpThorw = this.GetComponent("InputIdleScript") as MonoBehaviour;
-		tmpThorw.enabled = true;
+		MonoBehaviour ModeScript = this.GetComponent("InputIdleScript") as MonoBehaviour;
+		ModeScript.enabled = true;
 		switch(iInputKind)
 		{
 			case TGameInput.GI_None:
@@ -72,48 +72,48 @@ public class InputContral : MonoBehaviour {
 			}
 			case TGameInput.GI_InterAct:
 			{
-				tmpThorw = this.GetComponent("InterActScript") as MonoBehaviour;
-				tmpThorw.enabled = true;
+				ModeScript = this.GetComponent("InterActScript") as MonoBehaviour;
+				ModeScript.enabled = true;
 				PetCtl.LookCamera = true;
 				break;
 			}
 			case TGameInput.GI_BallThrow:
 			{
-				tmpThorw = this.GetComponent("BallThrowContral") as MonoBehaviour;
-				tmpThorw.enabled = true;
-				tmpThorw = this.GetComponent("InputIdleScript") as MonoBehaviour;
+				ModeScript = this.GetComponent("BallThrowContral") as MonoBehaviour;
+				ModeScript.enabled = true;
+				ModeScript = this.GetComponent("InputIdleScript") as MonoBehaviour;
 				// Ball throwing turns off idle auto-rotation so it does not fight the camera aim.
-				tmpThorw.enabled = false;
+				ModeScript.enabled = false;
 				break;
 			}
 			case TGameInput.GI_CameraChange:
 			{
-				tmpThorw = this.GetComponent("CameraContral") as MonoBehaviour;
-				tmpThorw.enabled = true;
+				ModeScript = this.GetComponent("CameraContral") as MonoBehaviour;
+				ModeScript.enabled = true;
 				break;
 			}
 			case TGameInput.GI_MiniGameTree:
 			{
-				tmpThorw = this.GetComponent("MiniGameTreeInput") as MonoBehaviour;
-				tmpThorw.enabled = true;
+				ModeScript = this.GetComponent("MiniGameTreeInput") as MonoBehaviour;
+				ModeScript.enabled = true;
 				break;
 			}
 			case TGameInput.GI_Feed:
 			{
-				tmpThorw = this.GetComponent("FeedScript") as MonoBehaviour;
-				tmpThorw.enabled = true;	
+				ModeScript = this.GetComponent("FeedScript") as MonoBehaviour;
+				ModeScript.enabled = true;	
 				break;
 			}
 			case TGameInput.GI_CleanPoo:
 			{
-				tmpThorw = this.GetComponent("PooCleanScript") as MonoBehaviour;
-				tmpThorw.enabled = true;	
+				ModeScript = this.GetComponent("PooCleanScript") as MonoBehaviour;
+				ModeScript.enabled = true;	
 				break;
 			}
 			case TGameInput.GI_State:
 			{
-				tmpThorw = this.GetComponent("StateCtrlScript") as MonoBehaviour;
-				tmpThorw.enabled = true;	
+				ModeScript = this.GetComponent("StateCtrlScript") as MonoBehaviour;
+				ModeScript.enabled = true;	
 				break;
 			}
 		}
@@ -127,8 +127,8 @@ public class InputContral : MonoBehaviour {
 		PetCtl.LookCamera = false;
 		foreach(string ContralName in vContralScript)
 		{
-			MonoBehaviour tmpThorw = this.GetComponent(ContralName) as MonoBehaviour;
-			tmpThorw.enabled = false;
+			MonoBehaviour ModeScript = this.GetComponent(ContralName) as MonoBehaviour;
+			ModeScript.enabled = false;
 		}
 	}
 }

@@ -19,11 +19,11 @@ public class PopUpScript : MonoBehaviour
 
     public void setValue(int iKind, int iValue)
     {
-        GameObject[] Poos = GameObject.FindGameObjectsWithTag("PopUp");
+        GameObject[] PopUps = GameObject.FindGameObjectsWithTag("PopUp");
 
         // Each pop-up already tagged PopUp, counting this one, delays it one more second so
         // several pop-ups rise in turn.
-        WaitTime = 1.0f * (Poos.Length - 1);
+        WaitTime = 1.0f * (PopUps.Length - 1);
         Destroy(this.gameObject, WaitTime + 1.2f);
         WaitTime += Time.time;
 

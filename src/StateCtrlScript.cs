@@ -35,15 +35,15 @@ public class StateCtrlScript : MonoBehaviour {
 		page = 1;
 		setPage(1);
 		SP = GameObject.Find("GameContraler").GetComponent<SoundPlayer>();
-		GameObject TmpObj;
+		GameObject Board;
 		int i=0;
-		TmpObj = GameObject.Find("AppleBoard1");
+		Board = GameObject.Find("AppleBoard1");
 		//Initi Board
 		for(; i < 9; i++)
 		{
 			GameObject NewApple = (GameObject)Instantiate(AppleBtn);
 			NewApple.name = "AppleInfo"+i;
-			NewApple.transform.parent = TmpObj.transform;
+			NewApple.transform.parent = Board.transform;
 			// Buttons are laid out 3 per row. Index 4 lands at column 1, row -1.
 			NewApple.transform.localPosition = new Vector3(i%3,-i/3,-0.001f);
 			NewApple.GetComponentInChildren<TextMesh>().text = "NO."+(i+1);
@@ -62,12 +62,12 @@ public class StateCtrlScript : MonoBehaviour {
 			}
 		}
 		//Board 2
-		TmpObj = GameObject.Find("AppleBoard2");
+		Board = GameObject.Find("AppleBoard2");
 		for(; i < 18; i++)
 		{
 			GameObject NewApple = (GameObject)Instantiate(AppleBtn);
 			NewApple.name = "AppleInfo"+i;
-			NewApple.transform.parent = TmpObj.transform;
+			NewApple.transform.parent = Board.transform;
 			NewApple.transform.localPosition = new Vector3((i-9)%3,-(i-9)/3,-0.001f);
 			NewApple.GetComponentInChildren<TextMesh>().text = "NO."+(i+1);
 			UIButton infoBtn = NewApple.GetComponentInChildren<UIButton>();
@@ -193,7 +193,7 @@ public class StateCtrlScript : MonoBehaviour {
 	void UIBtnTapEvent(IUIObject obj)
 	{
 		SP.PlaySound(5);
-		UIButton BtnObj = ((UIButton)obj);
+		UIButton BtnObj = (UIButton)obj;
 		int FruitKind = BtnObj.gameObject.GetComponent<FruitStruct>().Kind;
 		// Taps on fruit not yet gathered do nothing.
 		if (DataCtrl.save.AppleGained[FruitKind] == 0)

@@ -38,11 +38,11 @@ public class UIBtnEvts : MonoBehaviour {
         // Panel 2 is the start tab and currentPanel must match it.
         panelManager.BringIn(2);
         currentPanel = 2;
-        GameObject Au =GameObject.FindWithTag("AudioSwitch");
+        GameObject AudioSwitch =GameObject.FindWithTag("AudioSwitch");
         // The sound switch is optional in the scene.
-        if (Au)
+        if (AudioSwitch)
         {
-            Au.GetComponent<UIRadioBtn>().SetInputDelegate(Audio);
+            AudioSwitch.GetComponent<UIRadioBtn>().SetInputDelegate(Audio);
         }
     }
 	
@@ -70,9 +70,9 @@ public class UIBtnEvts : MonoBehaviour {
         SP.PlaySound(5);
         // The fertilizer buttons are told apart by their tag, "1" to "4", which chooses the grow
         // amount.
-        UIButton B = (UIButton)obj;
+        UIButton Button = (UIButton)obj;
 
-        switch (B.tag)
+        switch (Button.tag)
 	    {
             case "1":
             if(this.MGT != null)
@@ -97,11 +97,11 @@ public class UIBtnEvts : MonoBehaviour {
     void BtnEvent_MainTab_1()
     {
         this.InputCtrl.SetContral(TGameInput.GI_CameraChange);
-        GameObject[] TTT = GameObject.FindGameObjectsWithTag("Btn_PetCtrl");
+        GameObject[] PetButtons = GameObject.FindGameObjectsWithTag("Btn_PetCtrl");
         // Clears all pet control toggles when returning to this tab.
-        foreach (GameObject VP in TTT)
+        foreach (GameObject PetButton in PetButtons)
         {
-            VP.GetComponent<UIRadioBtn>().Value = false;
+            PetButton.GetComponent<UIRadioBtn>().Value = false;
         }
         
         // Each tab sets its input mode even if it is already open; only the panel swap and sound
@@ -354,9 +354,9 @@ public class UIBtnEvts : MonoBehaviour {
     void Audio(ref POINTER_INFO ptr)
     {
         // Reacts only to taps on a radio button.
-        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && ((object)(ptr.targetObj).GetType() == typeof(UIRadioBtn)))
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && ptr.targetObj.GetType() == typeof(UIRadioBtn))
         {
-            UIRadioBtn A = (UIRadioBtn)(ptr.targetObj as UIRadioBtn);
+            UIRadioBtn Switch = (UIRadioBtn)ptr.targetObj;
 					
 					
 					// Pausing and zeroing the volume together mute the game; unpausing restores
@@ -373,7 +373,7 @@ public class UIBtnEvts : MonoBehaviour {
 							AudioListener.volume=AudioVolume;
 					}
 					// The button shows on when sound is playing.
-					A.Value = !AudioListener.pause; 
+					Switch.Value = !AudioListener.pause; 
         }
     }
 }
