@@ -46,10 +46,10 @@ public class BallThrowContral : MonoBehaviour {
 				if (Input.touchCount > 0) {
 					if (Input.GetTouch(0).phase == TouchPhase.Moved)
 					{
-						Vector2 Notch = Input.GetTouch(0).deltaPosition;
+						Vector2 TouchDelta = Input.GetTouch(0).deltaPosition;
 						// Only a swipe moving more than 5 pixels up in one frame counts as a
 						// throw; sideways or downward drags are ignored.
-						if (Notch.y > 5)
+						if (TouchDelta.y > 5)
 						{
 							ballState = TBallState.Ball_Out;
 							CatBall.collider.enabled = true;
@@ -57,11 +57,11 @@ public class BallThrowContral : MonoBehaviour {
 							// Force is the swipe delta relative to screen size, turned into camera
 							// space. A 100 px upward swipe on an 800 px tall screen gives
 							// 100/800*5000 = 625 on local y, plus a fixed 100 forward.
-							CatBall.rigidbody.AddForce(maincamera.transform.TransformDirection(new Vector3(Notch.x/Screen.width * 1500,Notch.y/Screen.height * 5000, 100)));
+							CatBall.rigidbody.AddForce(maincamera.transform.TransformDirection(new Vector3(TouchDelta.x/Screen.width * 1500,TouchDelta.y/Screen.height * 5000, 100)));
 							Pet.SetMotion(TCatMotion.CAT_Fatching, CatBall);
 							DataCtrl.SP.PlaySound(0);
 							GameObject.Find("BallArrow").GetComponent<PackedSprite>().Hide(true);
-							Debug.Log(Notch.y);
+							Debug.Log(TouchDelta.y);
 						}
 					}
 				}
@@ -146,12 +146,11 @@ public class BallThrowContral : MonoBehaviour {
 		// thrown.
 		CatBall.collider.enabled = false;
 		CatBall.rigidbody.MovePosition(Target);
-		CatBall.rigidbody.velocity = new Vector3(0,0,0);
-		CatBall.rigidbody.angularVelocity = new Vector3(0,0,0);
+		CatBall.rigidbody.velocity = Vector3.zero;
+		CatBall.rigidbody.angularVelocity = Vector3.zero;
 		CatBall.rigidbody.useGravity = false;
 		ballState = TBallState.Ball_OnHand;
-		GameObject TmpObj;
-		TmpObj = GameObject.Find("BallArrow");
+		GameObject TmpObj = GameObject.Find("BallArrow");
 		if (!TmpObj)
 		{
 			return;

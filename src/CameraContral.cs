@@ -29,8 +29,8 @@ public class CameraContral : MonoBehaviour {
 			if (Input.GetTouch(0).phase == TouchPhase.Moved)
 			{
 				moved = true;
-				Vector2 Notch = Input.GetTouch(0).deltaPosition;
-				float NewCamRotx = maincamera.transform.rotation.eulerAngles.x + Notch.y * cameraSpeed;
+				Vector2 TouchDelta = Input.GetTouch(0).deltaPosition;
+				float NewCamRotx = maincamera.transform.rotation.eulerAngles.x + TouchDelta.y * cameraSpeed;
 				NewCamRotx = Mathf.Repeat(NewCamRotx, 360);
 				// Pitch is kept within -10..+10 degrees. Euler x wraps, so a drag past 0 or 360 is wrapped
 				// too; values above 180 are negative angles clamped to 350, and the rest to 10.
@@ -39,7 +39,7 @@ public class CameraContral : MonoBehaviour {
 					if (NewCamRotx < 350){ NewCamRotx = 350;}
 				}
 				else if (NewCamRotx > 10) {NewCamRotx = 10;}
-				float NewCamRoty = maincamera.transform.rotation.eulerAngles.y - Notch.x * cameraSpeed;
+				float NewCamRoty = maincamera.transform.rotation.eulerAngles.y - TouchDelta.x * cameraSpeed;
 				if (NewCamRoty < 45) { NewCamRoty = 45;}
 				else if (NewCamRoty > 120) {NewCamRoty = 120;}
 				maincamera.transform.localRotation = Quaternion.Euler(NewCamRotx, NewCamRoty,maincamera.transform.rotation.eulerAngles.z);

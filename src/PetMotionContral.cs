@@ -54,7 +54,7 @@ public class PetMotionContral : MonoBehaviour
 
         DataCtrl = GameObject.Find("DataContraler").GetComponent<DataContraler>();
         // cleantime is in minutes; for example 60 gives a poo interval of 3600 seconds.
-        petPooTime = (float)(DataCtrl.Data.cleantime * 60);
+        petPooTime = DataCtrl.Data.cleantime * 60;
         moveSpeed = 1.0f;
         RotateSpeed = 200;
         Cat = GameObject.Find("BWCAT");
@@ -126,7 +126,7 @@ public class PetMotionContral : MonoBehaviour
         {
             if (Random.Range(0, 100) < 70)
             {
-                SetMotion(TCatMotion.CAT_Sleep, null, (float)Random.Range(10, 60));
+                SetMotion(TCatMotion.CAT_Sleep, null, Random.Range(10, 60));
                 Cat.animation.CrossFade("DOWN");
                 PlayEmote(2, 60);
             }
@@ -139,7 +139,7 @@ public class PetMotionContral : MonoBehaviour
         {
             if (Random.Range(0, 100) < 20)
             {
-                SetMotion(TCatMotion.CAT_Sleep, null, (float)Random.Range(10, 60));
+                SetMotion(TCatMotion.CAT_Sleep, null, Random.Range(10, 60));
                 Cat.animation.CrossFade("DOWN");
                 PlayEmote(2, 60);
             }
@@ -191,12 +191,12 @@ public class PetMotionContral : MonoBehaviour
         updateMouthObj();
 
         // Only moving states steer; the rest just run their timers above.
-        if (isTracking(Motion) == false)
+        if (!isTracking(Motion))
         {
             return;
         }
 
-        if ((null == trackTarget) == true)
+        if (null == trackTarget)
         {
             return;
         }
@@ -212,7 +212,7 @@ public class PetMotionContral : MonoBehaviour
         else
         {
             //Tracking
-            adjectAngle();
+            adjustAngle();
             Vector3 forward = this.transform.TransformDirection(Vector3.forward);
 
             CharacterController controller = this.GetComponent(typeof(CharacterController)) as CharacterController;
@@ -232,7 +232,7 @@ public class PetMotionContral : MonoBehaviour
             }
         }
     }
-    private void adjectAngle()
+    private void adjustAngle()
     {
         Vector3 target = trackTarget.transform.position;
         target.y = this.transform.position.y;
@@ -347,7 +347,7 @@ public class PetMotionContral : MonoBehaviour
                 setMouthObj(trackTarget);
                 GameObject.Find("GameInput").GetComponent<BallThrowContral>().ballState = TBallState.Ball_PickUp;
                 DataCtrl.SetAttr(Attrs.Attr_Money, DataCtrl.save.Money - DataCtrl.Data.PlayMoney);
-                DataCtrl.SetAttr(Attrs.Attr_Heart, DataCtrl.save.HeartValue + Random.Range((int)DataCtrl.Data.PuppyDatamood.Min_Mood_Entertainment, (int)DataCtrl.Data.PuppyDatamood.Max_Mood_Entertainment));
+                DataCtrl.SetAttr(Attrs.Attr_Heart, DataCtrl.save.HeartValue + Random.Range(DataCtrl.Data.PuppyDatamood.Min_Mood_Entertainment, DataCtrl.Data.PuppyDatamood.Max_Mood_Entertainment));
 
                 GameObject TraceBox = GameObject.Find("TraceBox");
 
