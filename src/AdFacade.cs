@@ -40,7 +40,7 @@ public class AdFacade : MonoBehaviour
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
                 if (Screen.width >= 1000 || Screen.height >= 1000)
-                    AdMobBinding.createBanner(AdMobBannerType.IPAD_320x50_Banner, (float)(Screen.width / 2 - 364), (float)(Screen.height - 88));
+                    AdMobBinding.createBanner(AdMobBannerType.IPAD_320x50_Banner, Screen.width / 2 - 364, Screen.height - 88);
                 else
                     AdMobBinding.createBanner(AdMobBannerType.BannerBottom, 0, 432.0f);
             }

@@ -164,7 +164,7 @@ public class DataContraler : MonoBehaviour {
 							}
 						}
 					}
-					expper=1.0f*save.ExpSec/(Data.PuppyData[save.Level-1].GrowTime*60);
+					expper=save.ExpSec/(Data.PuppyData[save.Level-1].GrowTime*60);
 					if(expper>1.0f) expper=1.0f;
 					value=(int)System.Math.Round(expper*100.0f);
 				}
@@ -180,7 +180,7 @@ public class DataContraler : MonoBehaviour {
 				if(save.AppleGrowTime>DateTime.Now){
 					//Set Progress Bar
 					TimeSpan tmpTime=save.AppleGrowTime.Subtract(DateTime.Now);
-					LeftGrowTime=(float)(1.0f*tmpTime.TotalSeconds/save.totalGrowTime);
+					LeftGrowTime=(float)(tmpTime.TotalSeconds/save.totalGrowTime);
 				}
 				GameObject.Find("AppleBar").GetComponent<UISlider>().Value=LeftGrowTime;
 				//Count Down Text
@@ -320,8 +320,8 @@ public class DataContraler : MonoBehaviour {
 							}
 						}
 						//Count down text setup
-						int downtime=(int)Math.Round((float)Data.illrecover * 60-save.IllSec);
-						remainderTime=1.0f*(1.0f-(save.IllSec/(Data.illrecover*60)));
+						int downtime=(int)Math.Round(Data.illrecover * 60-save.IllSec);
+						remainderTime=1.0f-(save.IllSec/(Data.illrecover*60));
 						//Disp
 						TimeSpan downSpan=TimeSpan.FromSeconds(downtime);
 						GameObject.FindGameObjectWithTag("Attr_Clean").GetComponent<TextMesh>().text=new DateTime(downSpan.Ticks).ToString("HH:mm:ss");
@@ -466,7 +466,7 @@ public class DataContraler : MonoBehaviour {
 				using ( FileStream stream = new FileStream(afile, FileMode.Open ) )
 				{
 					XmlSerializer serializer = new XmlSerializer(typeof(GameSaveData));
-					save=((GameSaveData)serializer.Deserialize( stream ));
+					save=(GameSaveData)serializer.Deserialize( stream );
 					ReLoadTime();
 					Debug.Log("save loaded");
 				}
@@ -498,13 +498,13 @@ public class DataContraler : MonoBehaviour {
 		//Exp For Hunger
 		int decTimes=(int)tmpTime.TotalMinutes;
 		Debug.Log("minutes pass: "+decTimes);
-		decTimes=(int)(0.01f*decTimes*UnityEngine.Random.Range(1,(int)Data.DeHunger));
+		decTimes=(int)(0.01f*decTimes*UnityEngine.Random.Range(1,Data.DeHunger));
 		
 		//Feed DEC , exceed to exp
 		Debug.Log("feeddec t: "+decTimes);
 		if((decTimes>save.FeedValue)||(save.IllState!=0)){
 			//Fed seconds: each minute DeHunger% chance to lose 1 food
-			decTimes=(int)(save.FeedValue*6000/Data.DeHunger);
+			decTimes=save.FeedValue*6000/Data.DeHunger;
 			save.FeedValue=0;
 			save.ExpSec=save.ExpSec+decTimes;
 		}
@@ -516,7 +516,7 @@ public class DataContraler : MonoBehaviour {
 		//Clean DEC
 		if(save.IllState!=2){
 			decTimes=(int)tmpTime.TotalMinutes;
-			decTimes=(int)Math.Floor((float)(0.01f*Data.cleanchance*decTimes/Data.cleantime));
+			decTimes=(int)Math.Floor(0.01f*Data.cleanchance*decTimes/Data.cleantime);
 			decTimes=save.CleanValus-decTimes;
 			if(decTimes<0) decTimes=0;
 			save.CleanValus=decTimes;
@@ -562,9 +562,8 @@ public class DataContraler : MonoBehaviour {
 			//Insert
 			GameObject tmpPlace=GameObject.Find("PooPlace");
 			while(needPut>0){
-			 	Vector3 newPlace=tmpPlace.transform.position;
-		    	newPlace=newPlace+UnityEngine.Random.insideUnitSphere;
-			    Instantiate(Fallpoo,newPlace,new Quaternion());
+			 	Vector3 newPlace=tmpPlace.transform.position+UnityEngine.Random.insideUnitSphere;
+			    Instantiate(Fallpoo,newPlace,Quaternion.identity);
 				needPut--;
 			}
 		}
@@ -628,7 +627,7 @@ public class DataContraler : MonoBehaviour {
 			}
 			int getAppleID=0;  //identify avalible and get one apple
 			if(aviApple.Count>0)
-				getAppleID=(int)aviApple[(int)UnityEngine.Random.Range(0,aviApple.Count)];
+				getAppleID=(int)aviApple[UnityEngine.Random.Range(0,aviApple.Count)];
 			//Calculate Price
 			PickupApple(getAppleID);
 			GameObject.Find("GainInfoName").GetComponent<SpriteText>().Text=Lang.LangString.AppleNames[getAppleID+1,Lang.Language];
