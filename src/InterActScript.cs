@@ -17,9 +17,8 @@ public class InterActScript : MonoBehaviour {
 		{
 			
 			GameObject Pet = GameObject.FindGameObjectWithTag("PetObject");
-			GameObject MCamera;
 			PetMotionContral PetCtrler = Pet.GetComponent<PetMotionContral>();
-			MCamera = GameObject.FindGameObjectWithTag("MainCamera");
+			GameObject MCamera = GameObject.FindGameObjectWithTag("MainCamera");
 				
 			Vector3 CameraForward = MCamera.transform.TransformDirection(Vector3.forward);
 			Vector3 Distance =  Pet.transform.position - MCamera.transform.position;
