@@ -61,8 +61,8 @@ public class InputContral : MonoBehaviour {
 			return bResult;
 		}
 		CloseAllScript();
-		MonoBehaviour ModeScript = this.GetComponent("InputIdleScript") as MonoBehaviour;
-		ModeScript.enabled = true;
+		MonoBehaviour ContralScript = this.GetComponent("InputIdleScript") as MonoBehaviour;
+		ContralScript.enabled = true;
 		switch(iInputKind)
 		{
 			case TGameInput.GI_None:
@@ -72,48 +72,48 @@ public class InputContral : MonoBehaviour {
 			}
 			case TGameInput.GI_InterAct:
 			{
-				ModeScript = this.GetComponent("InterActScript") as MonoBehaviour;
-				ModeScript.enabled = true;
+				ContralScript = this.GetComponent("InterActScript") as MonoBehaviour;
+				ContralScript.enabled = true;
 				PetCtl.LookCamera = true;
 				break;
 			}
 			case TGameInput.GI_BallThrow:
 			{
-				ModeScript = this.GetComponent("BallThrowContral") as MonoBehaviour;
-				ModeScript.enabled = true;
-				ModeScript = this.GetComponent("InputIdleScript") as MonoBehaviour;
+				ContralScript = this.GetComponent("BallThrowContral") as MonoBehaviour;
+				ContralScript.enabled = true;
+				ContralScript = this.GetComponent("InputIdleScript") as MonoBehaviour;
 				// Ball throwing turns off idle auto-rotation so it does not fight the camera aim.
-				ModeScript.enabled = false;
+				ContralScript.enabled = false;
 				break;
 			}
 			case TGameInput.GI_CameraChange:
 			{
-				ModeScript = this.GetComponent("CameraContral") as MonoBehaviour;
-				ModeScript.enabled = true;
+				ContralScript = this.GetComponent("CameraContral") as MonoBehaviour;
+				ContralScript.enabled = true;
 				break;
 			}
 			case TGameInput.GI_MiniGameTree:
 			{
-				ModeScript = this.GetComponent("MiniGameTreeInput") as MonoBehaviour;
-				ModeScript.enabled = true;
+				ContralScript = this.GetComponent("MiniGameTreeInput") as MonoBehaviour;
+				ContralScript.enabled = true;
 				break;
 			}
 			case TGameInput.GI_Feed:
 			{
-				ModeScript = this.GetComponent("FeedScript") as MonoBehaviour;
-				ModeScript.enabled = true;	
+				ContralScript = this.GetComponent("FeedScript") as MonoBehaviour;
+				ContralScript.enabled = true;	
 				break;
 			}
 			case TGameInput.GI_CleanPoo:
 			{
-				ModeScript = this.GetComponent("PooCleanScript") as MonoBehaviour;
-				ModeScript.enabled = true;	
+				ContralScript = this.GetComponent("PooCleanScript") as MonoBehaviour;
+				ContralScript.enabled = true;	
 				break;
 			}
 			case TGameInput.GI_State:
 			{
-				ModeScript = this.GetComponent("StateCtrlScript") as MonoBehaviour;
-				ModeScript.enabled = true;	
+				ContralScript = this.GetComponent("StateCtrlScript") as MonoBehaviour;
+				ContralScript.enabled = true;	
 				break;
 			}
 		}
@@ -127,8 +127,8 @@ public class InputContral : MonoBehaviour {
 		PetCtl.LookCamera = false;
 		foreach(string ContralName in vContralScript)
 		{
-			MonoBehaviour ModeScript = this.GetComponent(ContralName) as MonoBehaviour;
-			ModeScript.enabled = false;
+			MonoBehaviour ContralScript = this.GetComponent(ContralName) as MonoBehaviour;
+			ContralScript.enabled = false;
 		}
 	}
 }
